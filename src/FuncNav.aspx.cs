@@ -12,8 +12,8 @@ namespace XpGridFrame
 	/// </summary>
 	public class FuncNav : System.Web.UI.UserControl
 	{
-		protected System.Data.OleDb.OleDbDataReader reader;
-		protected System.Data.OleDb.OleDbDataReader reader1;
+		protected System.Data.IDataReader reader;
+		protected System.Data.IDataReader reader1;
 		public string UserID = "sa";
 
 		/// <summary>

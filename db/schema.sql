@@ -1,0 +1,90 @@
+-- The site's tables: users and roles, the menu's functions, the data dictionary and the rights.
+CREATE TABLE xpGrid_Users (
+	UserID INT NOT NULL PRIMARY KEY,
+	UserName VARCHAR(50) NOT NULL,
+	PassWord VARCHAR(50) NULL
+);
+CREATE TABLE xpGrid_Actors (
+	ActorID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	ActorName VARCHAR(50) NOT NULL,
+	ActorDes VARCHAR(200) NULL
+);
+CREATE TABLE xpGrid_UserActors (
+	UserID INT NOT NULL,
+	ActorID INT NOT NULL,
+	PRIMARY KEY (UserID, ActorID)
+);
+CREATE TABLE xpGrid_Functions (
+	FuncCode VARCHAR(20) NOT NULL PRIMARY KEY,
+	FuncName VARCHAR(50) NOT NULL,
+	FuncUrl VARCHAR(200) NULL,
+	FuncParent VARCHAR(20) NOT NULL
+);
+CREATE TABLE xpGrid_ActorFuncs (
+	ActorID INT NOT NULL,
+	FuncCode VARCHAR(20) NOT NULL,
+	PRIMARY KEY (ActorID, FuncCode)
+);
+CREATE TABLE xpGrid_TableTypes (
+	TableTypeID INT NOT NULL PRIMARY KEY,
+	TableTypeDes VARCHAR(50) NOT NULL,
+	TablePrefix VARCHAR(20) NULL
+);
+CREATE TABLE xpGrid_TypeColumns (
+	TableTypeID INT NOT NULL,
+	ColName VARCHAR(50) NOT NULL,
+	DisplayLabel VARCHAR(100) NULL,
+	ColProperty INT NOT NULL DEFAULT 0,
+	DataType VARCHAR(50) NOT NULL,
+	Length INT NOT NULL DEFAULT 0,
+	XPrec INT NOT NULL DEFAULT 0,
+	XScale INT NOT NULL DEFAULT 0,
+	Nullable INT NOT NULL DEFAULT 1,
+	ColDefault VARCHAR(100) NULL,
+	DisplayOrder INT NOT NULL DEFAULT 0,
+	DisplayWidth INT NOT NULL DEFAULT 0,
+	DisplayFormat VARCHAR(100) NULL,
+	EditFormat VARCHAR(200) NULL,
+	ColVisible INT NOT NULL DEFAULT 1,
+	PRIMARY KEY (TableTypeID, ColName)
+);
+CREATE TABLE xpGrid_Tables (
+	TableName VARCHAR(50) NOT NULL PRIMARY KEY,
+	TableLabel VARCHAR(100) NULL,
+	TableType INT NOT NULL DEFAULT 1,
+	TableOrder INT NOT NULL DEFAULT 0,
+	TableVisible INT NOT NULL DEFAULT 1
+);
+CREATE TABLE xpGrid_Fields (
+	ColumnID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	TableName VARCHAR(50) NOT NULL,
+	ColName VARCHAR(50) NOT NULL,
+	DisplayLabel VARCHAR(100) NULL,
+	ColProperty INT NOT NULL DEFAULT 0,
+	DataType VARCHAR(50) NOT NULL,
+	Length INT NOT NULL DEFAULT 0,
+	XPrec INT NOT NULL DEFAULT 0,
+	XScale INT NOT NULL DEFAULT 0,
+	Nullable INT NOT NULL DEFAULT 1,
+	ColDefault VARCHAR(100) NULL,
+	DisplayOrder INT NOT NULL DEFAULT 0,
+	DisplayWidth INT NOT NULL DEFAULT 0,
+	DisplayFormat VARCHAR(100) NULL,
+	EditFormat VARCHAR(200) NULL,
+	ColVisible INT NOT NULL DEFAULT 1
+);
+CREATE TABLE xpGrid_FieldRights (
+	ActorID INT NOT NULL,
+	ColumnID INT NOT NULL,
+	ColRight INT NOT NULL,
+	PRIMARY KEY (ActorID, ColumnID)
+);
+CREATE TABLE xpGrid_Datatypes (
+	TypeName VARCHAR(30) NOT NULL PRIMARY KEY,
+	TypeLabel VARCHAR(30) NOT NULL,
+	xtype INT NOT NULL,
+	length INT NOT NULL,
+	xprec INT NOT NULL,
+	xscale INT NOT NULL,
+	allownulls INT NOT NULL
+);

@@ -1,0 +1,84 @@
+namespace DBHandler
+{
+	using System;
+	using System.Configuration;
+	using System.Data;
+	using System.Data.Common;
+
+	/// <summary>
+	/// OleDBHandler 数据库访问类：每个实例持有一个打开的连接，
+	/// 由 Web.config 的 DBProvider 和 ConnectionString 创建。
+	/// </summary>
+	public class OleDBHandler
+	{
+		private DbProviderFactory factory;
+		private DbConnection connection;
+
+		public OleDBHandler()
+		{
+			factory = DbProviderFactories.GetFactory(ConfigurationManager.AppSettings["DBProvider"]);
+			connection = factory.CreateConnection();
+			connection.ConnectionString = ConfigurationManager.AppSettings["ConnectionString"];
+			connection.Open();
+		}
+
+		#region 执行语句
+		/// <summary>
+		/// 执行查询，返回读取器；读完后由调用者关闭
+		/// </summary>
+		public IDataReader ExecuteReader(string sql)
+		{
+			return CreateCommand(sql, null).ExecuteReader();
+		}
+
+		/// <summary>
+		/// 执行查询，返回全部结果集
+		/// </summary>
+		public DataSet ExecuteWithQuery(string sql)
+		{
+			return Query(sql);
+		}
+
+		/// <summary>
+		/// 执行带 ? 参数的查询，参数值按顺序给出
+		/// </summary>
+		public DataSet Query(string sql, params object[] values)
+		{
+			DbDataAdapter adapter = factory.CreateDataAdapter();
+			adapter.SelectCommand = CreateCommand(sql, values);
+			DataSet ds = new DataSet();
+			adapter.Fill(ds);
+			return ds;
+		}
+
+		/// <summary>
+		/// 执行带 ? 参数的命令，返回受影响的行数
+		/// </summary>
+		public int Execute(string sql, params object[] values)
+		{
+			return CreateCommand(sql, values).ExecuteNonQuery();
+		}
+
+		private DbCommand CreateCommand(string sql, object[] values)
+		{
+			DbCommand command = connection.CreateCommand();
+			command.CommandText = sql;
+			if(values != null)
+			{
+				foreach(object value in values)
+				{
+					DbParameter parameter = command.CreateParameter();
+					parameter.Value = value == null ? DBNull.Value : value;
+					command.Parameters.Add(parameter);
+				}
+			}
+			return command;
+		}
+		#endregion
+
+		public void Close()
+		{
+			connection.Close();
+		}
+	}
+}

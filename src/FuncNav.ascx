@@ -1,0 +1,1 @@
+<%@ Control Language="c#" Codebehind="FuncNav.aspx.cs" AutoEventWireup="false" Inherits="XpGridFrame.FuncNav" %>

@@ -1,0 +1,1 @@
+<%@ Page language="c#" Codebehind="LogOut.aspx.cs" AutoEventWireup="false" Inherits="XpGridFrame.LogOut" %>

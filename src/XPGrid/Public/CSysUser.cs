@@ -1,0 +1,65 @@
+namespace XPGrid.Public
+{
+	using System;
+	using System.Collections;
+	using System.Data;
+	using System.Security.Principal;
+	using System.Web;
+	using DBHandler;
+
+	/// <summary>
+	/// CSysUser 系统用户：登录校验、用户角色和功能权限。
+	/// </summary>
+	public class CSysUser
+	{
+		private int userID;
+
+		public CSysUser(int userID)
+		{
+			this.userID = userID;
+		}
+
+		/// <summary>
+		/// 返回用户名和密码对应的 UserID，没有这样的用户时返回 -1
+		/// </summary>
+		public int Login(string userName, string passWord)
+		{
+			OleDBHandler dbh = new OleDBHandler();
+			try
+			{
+				DataTable dt = dbh.Query("select UserID from xpGrid_Users where UserName = ? and PassWord = ?", userName, passWord).Tables[0];
+				if(dt.Rows.Count == 0)
+					return -1;
+				userID = Convert.ToInt32(dt.Rows[0]["UserID"]);
+				return userID;
+			}
+			finally
+			{
+				dbh.Close();
+			}
+		}
+
+		/// <summary>
+		/// 读出当前登录用户（票据名即 UserID）的角色，作为 GenericPrincipal 的角色
+		/// </summary>
+		public static void GetUserActors()
+		{
+			HttpContext context = HttpContext.Current;
+			ArrayList actors = new ArrayList();
+			OleDBHandler dbh = new OleDBHandler();
+			try
+			{
+				DataTable dt = dbh.Query("select ActorID from xpGrid_UserActors where UserID = ?", int.Parse(context.User.Identity.Name)).Tables[0];
+				foreach(DataRow row in dt.Rows)
+				{
+					actors.Add(row["ActorID"].ToString());
+				}
+			}
+			finally
+			{
+				dbh.Close();
+			}
+			context.User = new GenericPrincipal(context.User.Identity, (string[])actors.ToArray(typeof(string)));
+		}
+	}
+}
