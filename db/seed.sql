@@ -32,9 +32,9 @@ INSERT INTO xpGrid_Datatypes (TypeName, TypeLabel, xtype, length, xprec, xscale,
 	('varchar', 'varchar', 167, 50, 0, 0, 1);
 INSERT INTO xpGrid_TableTypes (TableTypeID, TableTypeDes, TablePrefix) VALUES (0, '基础表', 'JC_'), (1, '业务表', 'YW_'), (2, '编码表', 'BM_');
 INSERT INTO xpGrid_TypeColumns (TableTypeID, ColName, DisplayLabel, ColProperty, DataType, Length, XPrec, XScale, Nullable, DisplayOrder, ColVisible) VALUES
-	(0, 'ID', '编号', 1, 'int identity', 4, 10, 0, 0, 1, 1),
+	(0, 'ID', '编号', 1, 'int', 4, 10, 0, 0, 1, 1),
 	(0, 'MC', '名称', 0, 'varchar', 50, 0, 0, 1, 2, 1),
-	(1, 'ID', '编号', 1, 'int identity', 4, 10, 0, 0, 1, 1),
+	(1, 'ID', '编号', 1, 'int', 4, 10, 0, 0, 1, 1),
 	(2, 'BM', '编码', 1, 'varchar', 20, 0, 0, 0, 1, 1),
 	(2, 'MC', '名称', 0, 'varchar', 50, 0, 0, 1, 2, 1);
 

@@ -69,6 +69,7 @@ start() {
 			scgi_temp_path $RUN/nginx/scgi;
 			server {
 				listen 127.0.0.1:$SITE_PORT;
+				charset utf-8;
 				root $ROOT/src;
 				location / {
 					include /etc/nginx/fastcgi_params;

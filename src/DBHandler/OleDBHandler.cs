@@ -6,8 +6,9 @@ namespace DBHandler
 	using System.Data.Common;
 
 	/// <summary>
-	/// OleDBHandler 数据库访问类：每个实例持有一个打开的连接，
-	/// 由 Web.config 的 DBProvider 和 ConnectionString 创建。
+	/// OleDBHandler 数据库访问类：每个实例持有一个连接，由 Web.config 的 DBProvider 和
+	/// ConnectionString 创建。读取器打开它直到 Close；查询和命令只在执行时打开它，
+	/// 所以未调用 Close 的实例不会占住连接池。
 	/// </summary>
 	public class OleDBHandler
 	{
@@ -19,7 +20,6 @@ namespace DBHandler
 			factory = DbProviderFactories.GetFactory(ConfigurationManager.AppSettings["DBProvider"]);
 			connection = factory.CreateConnection();
 			connection.ConnectionString = ConfigurationManager.AppSettings["ConnectionString"];
-			connection.Open();
 		}
 
 		#region 执行语句
@@ -28,6 +28,8 @@ namespace DBHandler
 		/// </summary>
 		public IDataReader ExecuteReader(string sql)
 		{
+			if(connection.State != ConnectionState.Open)
+				connection.Open();
 			return CreateCommand(sql, null).ExecuteReader();
 		}
 
@@ -56,7 +58,18 @@ namespace DBHandler
 		/// </summary>
 		public int Execute(string sql, params object[] values)
 		{
-			return CreateCommand(sql, values).ExecuteNonQuery();
+			bool opened = connection.State != ConnectionState.Open;
+			if(opened)
+				connection.Open();
+			try
+			{
+				return CreateCommand(sql, values).ExecuteNonQuery();
+			}
+			finally
+			{
+				if(opened)
+					connection.Close();
+			}
 		}
 
 		private DbCommand CreateCommand(string sql, object[] values)

@@ -26,7 +26,9 @@ namespace SqlServer
 				return "CALL " + exec.Groups[1].Value + "(" + exec.Groups[2].Value + ")";
 			if(Regex.IsMatch(sql, @"^\s*(CREATE|ALTER)\s+TABLE\b", RegexOptions.IgnoreCase))
 			{
-				sql = Regex.Replace(sql, @"\bIDENTITY\b", "AUTO_INCREMENT UNIQUE", RegexOptions.IgnoreCase);
+				// A column that is altered keeps the key it was given when it was made.
+				bool alter = Regex.IsMatch(sql, @"\bALTER\s+COLUMN\b", RegexOptions.IgnoreCase);
+				sql = Regex.Replace(sql, @"\bIDENTITY\b", alter ? "AUTO_INCREMENT" : "AUTO_INCREMENT UNIQUE", RegexOptions.IgnoreCase);
 				sql = Regex.Replace(sql, @"\bALTER\s+COLUMN\b", "MODIFY COLUMN", RegexOptions.IgnoreCase);
 			}
 			return sql;

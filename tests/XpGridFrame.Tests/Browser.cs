@@ -29,9 +29,10 @@ namespace XpGridFrame.Tests
 			return browser;
 		}
 
+		/// <summary>Opens a page by its path from the site's root.</summary>
 		public string Get(string path)
 		{
-			return Send(new Uri(Url == null ? new Uri(Site) : Url, path), null);
+			return Send(new Uri(new Uri(Site), path), null);
 		}
 
 		/// <summary>Posts the form as a click on the named button (an image button's name ends in .x).</summary>
@@ -80,7 +81,7 @@ namespace XpGridFrame.Tests
 			{
 				if(entry.Value == null)
 					continue;
-				body.Append(body.Length == 0 ? "" : "&").Append(Uri.EscapeDataString((string)entry.Key)).Append('=').Append(Uri.EscapeDataString((string)entry.Value));
+				body.Append(body.Length == 0 ? "" : "&").Append(WebUtility.UrlEncode((string)entry.Key)).Append('=').Append(WebUtility.UrlEncode((string)entry.Value));
 			}
 			return Send(new Uri(Url, Attribute(form.Value, "action")), body.ToString());
 		}
@@ -161,7 +162,8 @@ namespace XpGridFrame.Tests
 			}
 			foreach(Match area in Regex.Matches(Html, "(<textarea[^>]*>)(.*?)</textarea>", RegexOptions.IgnoreCase | RegexOptions.Singleline))
 			{
-				Fields[Attribute(area.Groups[1].Value, "name")] = WebUtility.HtmlDecode(area.Groups[2].Value);
+				// A browser drops the line break that follows the opening tag.
+				Fields[Attribute(area.Groups[1].Value, "name")] = WebUtility.HtmlDecode(Regex.Replace(area.Groups[2].Value, "^\r?\n", ""));
 			}
 		}
 	}

@@ -338,7 +338,7 @@ namespace XpGridFrame.Admin.EditDbStruct
 			}
 			else if(this.rblEditFormatType.SelectedIndex==2)//备注框
 			{
-				this.EditFormat="MOMO";
+				this.EditFormat="MEMO";
 			}
 			else if(this.rblEditFormatType.SelectedIndex==5)//密码框
 			{

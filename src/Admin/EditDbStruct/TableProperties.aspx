@@ -1,0 +1,71 @@
+<%@ Page language="c#" Codebehind="TableProperties.aspx.cs" AutoEventWireup="false" Inherits="XpGridFrame.Admin.EditDbStruct.TableProperties" %>
+<%@ Register TagPrefix="uc1" TagName="ucEditFormat" Src="ucEditFormat.ascx" %>
+<%@ Import Namespace="XPGrid.DBStruct" %>
+<!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
+<HTML>
+	<HEAD>
+		<title>表属性</title>
+	</HEAD>
+	<body>
+		<form id="Form1" method="post" runat="server">
+			表 <%= Server.HtmlEncode(Request["Table"]) %>
+			所有者 <%= FetchTableOwner() %>
+			创建时间 <%= FetchTableCreation() %><br>
+			标题 <asp:TextBox id="txtTableLabel" runat="server"></asp:TextBox>
+			顺序 <asp:TextBox id="txtOrder" runat="server" Width="40px">0</asp:TextBox>
+			显示 <asp:DropDownList id="ddlVisible" runat="server">
+				<asp:ListItem Value="1">显示</asp:ListItem>
+				<asp:ListItem Value="0">隐藏</asp:ListItem>
+			</asp:DropDownList>
+			<asp:ImageButton id="ibtnDropTable" runat="server" ImageUrl="images/delete.gif" AlternateText="删除表" OnClick="ibtnDropTable_Click"></asp:ImageButton>
+			<asp:Button id="btnAddColumn" runat="server" Text="增加字段" OnClick="btnAddColumn_Click"></asp:Button>
+			<uc1:ucEditFormat id="ucEditFormat1" runat="server"></uc1:ucEditFormat>
+			<asp:DataList id="dlTableProps" runat="server">
+				<HeaderTemplate>主键 / 字段名 / 标题 / 类型 / 长度 / 精度 / 小数位 / 可空 / 默认值 / 标识 / 顺序 / 宽度 / 显示格式 / 编辑格式 / 显示</HeaderTemplate>
+				<ItemTemplate>
+					<%# FetchPKImage(((CDBField)Container.DataItem).ColName) %>
+					<%# ((CDBField)Container.DataItem).ColName %> /
+					<%# ((CDBField)Container.DataItem).DisplayLabel %> /
+					<%# GetDataType(((CDBField)Container.DataItem).DataType) %> /
+					<%# ((CDBField)Container.DataItem).Length %> /
+					<%# ((CDBField)Container.DataItem).XPrec %> /
+					<%# ((CDBField)Container.DataItem).XScale %> /
+					<%# FetchNullImage(((CDBField)Container.DataItem).Nullable.ToString()) %> /
+					<%# ((CDBField)Container.DataItem).ColDefault %> /
+					<%# FetchIDImage(((CDBField)Container.DataItem).DataType) %> /
+					<%# ((CDBField)Container.DataItem).DisplayOrder %> /
+					<%# ((CDBField)Container.DataItem).DisplayWidth %> /
+					<%# ((CDBField)Container.DataItem).DisplayFormat %> /
+					<%# ((CDBField)Container.DataItem).EditFormat %> /
+					<%# ((CDBField)Container.DataItem).ColVisible == 1 ? "显示" : "隐藏" %>
+					<asp:LinkButton id="lbtnEdit" runat="server" CommandName="修改字段">修改</asp:LinkButton>
+					<asp:LinkButton id="lbtnDrop" runat="server" CommandName="删除字段" CommandArgument='<%# ((CDBField)Container.DataItem).ColumnID %>'>删除</asp:LinkButton>
+				</ItemTemplate>
+				<EditItemTemplate>
+					<asp:DropDownList id="cboColProperty" runat="server" SelectedValue='<%# ((CDBField)Container.DataItem).ColProperty.ToString() %>'>
+						<asp:ListItem Value="0">普通</asp:ListItem>
+						<asp:ListItem Value="1">主键</asp:ListItem>
+					</asp:DropDownList>
+					<asp:TextBox id="txtColName" runat="server" Width="90px" ReadOnly="True" Text='<%# ((CDBField)Container.DataItem).ColName %>'></asp:TextBox>
+					<asp:TextBox id="txtDisplayLabel" runat="server" Width="90px" Text='<%# ((CDBField)Container.DataItem).DisplayLabel %>'></asp:TextBox>
+					<asp:DropDownList id="cboType" runat="server" Enabled="False" AutoPostBack="True" OnSelectedIndexChanged="OnDataTypeChange"></asp:DropDownList>
+					<asp:TextBox id="txtLength" runat="server" Width="40px" ReadOnly="True" Text='<%# ((CDBField)Container.DataItem).Length %>'></asp:TextBox>
+					<asp:TextBox id="txtPrecision" runat="server" Width="30px" Text='<%# ((CDBField)Container.DataItem).XPrec %>'></asp:TextBox>
+					<asp:TextBox id="txtScale" runat="server" Width="30px" Text='<%# ((CDBField)Container.DataItem).XScale %>'></asp:TextBox>
+					<asp:CheckBox id="chkNull" runat="server" Checked='<%# ((CDBField)Container.DataItem).Nullable == 1 %>'></asp:CheckBox>
+					<asp:TextBox id="txtDefault" runat="server" Width="60px" Text='<%# ((CDBField)Container.DataItem).ColDefault %>'></asp:TextBox>
+					<asp:CheckBox id="chkIdentity" runat="server" Checked='<%# ((CDBField)Container.DataItem).DataType.IndexOf("identity") >= 0 %>'></asp:CheckBox>
+					<asp:TextBox id="txtDisplayOrder" runat="server" Width="30px" Text='<%# ((CDBField)Container.DataItem).DisplayOrder %>'></asp:TextBox>
+					<asp:TextBox id="txtDisplayWidth" runat="server" Width="30px" Text='<%# ((CDBField)Container.DataItem).DisplayWidth %>'></asp:TextBox>
+					<asp:TextBox id="txtDisplayFormat" runat="server" Width="60px" Text='<%# ((CDBField)Container.DataItem).DisplayFormat %>'></asp:TextBox>
+					<asp:LinkButton id="lbtnEditFormat" runat="server" CommandName="设置格式" ToolTip='<%# ((CDBField)Container.DataItem).EditFormat %>'>格式</asp:LinkButton>
+					<asp:DropDownList id="cboColVisible" runat="server" SelectedValue='<%# ((CDBField)Container.DataItem).ColVisible.ToString() %>'>
+						<asp:ListItem Value="1">显示</asp:ListItem>
+						<asp:ListItem Value="0">隐藏</asp:ListItem>
+					</asp:DropDownList>
+					<asp:LinkButton id="lbtnSave" runat="server" CommandName="保存修改">保存</asp:LinkButton>
+				</EditItemTemplate>
+			</asp:DataList>
+		</form>
+	</body>
+</HTML>
