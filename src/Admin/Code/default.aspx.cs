@@ -10,6 +10,7 @@ using System.Data.OleDb;
 using XPGrid.DBStruct;
 using XPGrid;
 using Microsoft.Web.UI.WebControls;
+using TreeNode = Microsoft.Web.UI.WebControls.TreeNode;
 
 namespace XpGridFrame.Admin.Code {
 	/// <summary>

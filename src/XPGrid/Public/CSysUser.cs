@@ -61,5 +61,18 @@ namespace XPGrid.Public
 			}
 			context.User = new GenericPrincipal(context.User.Identity, (string[])actors.ToArray(typeof(string)));
 		}
+
+		/// <summary>
+		/// 用户的某个角色拥有该功能时页面继续，否则输出提示并结束响应
+		/// </summary>
+		public static void CheckFuncRight(int userID, string funcCode)
+		{
+			DataTable dt = XPGrid.DBStruct.CDBTable.Query("select count(*) from xpGrid_UserActors u inner join xpGrid_ActorFuncs f on f.ActorID = u.ActorID where u.UserID = ? and f.FuncCode = ?", userID, funcCode);
+			if(Convert.ToInt32(dt.Rows[0][0]) == 0)
+			{
+				HttpContext.Current.Response.Write("您没有使用该功能的权限。");
+				HttpContext.Current.Response.End();
+			}
+		}
 	}
 }

@@ -24,6 +24,23 @@ namespace XPGrid.Public
 		}
 
 		/// <summary>
+		/// 表的字典字段（CDBField），首次使用时从数据库读入
+		/// </summary>
+		public ArrayList GetColumnsInfo(string tableName)
+		{
+			lock(columnLists)
+			{
+				ArrayList list = (ArrayList)columnLists[tableName.ToLower()];
+				if(list == null)
+				{
+					list = new CDBTable().GetColumnsInfo(tableName);
+					columnLists[tableName.ToLower()] = list;
+				}
+				return list;
+			}
+		}
+
+		/// <summary>
 		/// 表中满足 condition 的字典字段（CDBField），ColRight 为该角色的权限，没有时为 0
 		/// </summary>
 		public ArrayList GetColumnsInfoForActor(string tableName, string condition, int actorID)
