@@ -49,7 +49,8 @@ start_db() {
 }
 
 start() {
-	mkdir -p "$RUN/nginx"
+	mkdir -p "$RUN/nginx" "$RUN/tmp"
+	export TMPDIR="$RUN/tmp"
 	start_db
 	fastcgi-mono-server4 /applications=/:"$ROOT/src" /socket=tcp:127.0.0.1:$FCGI_PORT \
 		>"$RUN/fastcgi.log" 2>&1 &
