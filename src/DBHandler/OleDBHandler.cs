@@ -87,6 +87,42 @@ namespace DBHandler
 			}
 			return command;
 		}
+		/// <summary>
+		/// 用一个新的实例执行带 ? 参数的查询，返回第一个结果表
+		/// </summary>
+		public static DataTable QueryTable(string sql, params object[] values)
+		{
+			return new OleDBHandler().Query(sql, values).Tables[0];
+		}
+
+		/// <summary>
+		/// 用一个新的实例依次执行语句（每个为 SQL 和它的参数值），
+		/// 返回数据库拒绝时的异常，全部接受时返回 null
+		/// </summary>
+		public static Exception ExecuteAll(params object[][] statements)
+		{
+			OleDBHandler dbh = null;
+			try
+			{
+				dbh = new OleDBHandler();
+				foreach(object[] statement in statements)
+				{
+					object[] values = new object[statement.Length - 1];
+					Array.Copy(statement, 1, values, 0, values.Length);
+					dbh.Execute((string)statement[0], values);
+				}
+				return null;
+			}
+			catch(Exception e)
+			{
+				return e;
+			}
+			finally
+			{
+				if(dbh != null)
+					dbh.Close();
+			}
+		}
 		#endregion
 
 		public void Close()

@@ -57,19 +57,7 @@ namespace XPGrid
 		public override void DataBind()
 		{
 			base.DataBind();
-			rows = null;
-			if(CommandText.Length > 0)
-			{
-				OleDBHandler dbh = new OleDBHandler();
-				try
-				{
-					rows = dbh.ExecuteWithQuery(CommandText).Tables[0];
-				}
-				finally
-				{
-					dbh.Close();
-				}
-			}
+			rows = CommandText.Length > 0 ? OleDBHandler.QueryTable(CommandText) : null;
 		}
 
 		protected override void OnPreRender(EventArgs e)
@@ -225,15 +213,7 @@ namespace XPGrid
 
 		private static void Execute(string sql, ArrayList values)
 		{
-			OleDBHandler dbh = new OleDBHandler();
-			try
-			{
-				dbh.Execute(sql, values.ToArray());
-			}
-			finally
-			{
-				dbh.Close();
-			}
+			new OleDBHandler().Execute(sql, values.ToArray());
 		}
 		#endregion
 

@@ -58,18 +58,10 @@ namespace XPGrid.DBStruct
 		/// </summary>
 		public CDBField(int columnID)
 		{
-			OleDBHandler dbh = new OleDBHandler();
-			try
-			{
-				DataTable dt = dbh.Query("select * from xpGrid_Fields where ColumnID = ?", columnID).Tables[0];
-				this.columnID = columnID;
-				if(dt.Rows.Count > 0)
-					Load(dt.Rows[0]);
-			}
-			finally
-			{
-				dbh.Close();
-			}
+			this.columnID = columnID;
+			DataTable dt = OleDBHandler.QueryTable("select * from xpGrid_Fields where ColumnID = ?", columnID);
+			if(dt.Rows.Count > 0)
+				Load(dt.Rows[0]);
 		}
 
 		/// <summary>
@@ -138,12 +130,12 @@ namespace XPGrid.DBStruct
 		}
 
 		/// <summary>
-		/// 写入字典的一行（DataType 以小写保存）
+		/// 写入字典一行的语句及其参数值（DataType 以小写保存）
 		/// </summary>
-		internal void InsertDictionaryRow(OleDBHandler dbh)
+		internal object[] InsertStatement()
 		{
-			dbh.Execute("insert into xpGrid_Fields (TableName, ColName, DisplayLabel, ColProperty, DataType, Length, XPrec, XScale, Nullable, ColDefault, DisplayOrder, DisplayWidth, DisplayFormat, EditFormat, ColVisible) values (?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?)",
-				tableName, colName, displayLabel, colProperty, dataType.ToLower(), length, xPrec, xScale, nullable, colDefault, displayOrder, displayWidth, displayFormat, editFormat, colVisible);
+			return new object[] { "insert into xpGrid_Fields (TableName, ColName, DisplayLabel, ColProperty, DataType, Length, XPrec, XScale, Nullable, ColDefault, DisplayOrder, DisplayWidth, DisplayFormat, EditFormat, ColVisible) values (?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?)",
+				tableName, colName, displayLabel, colProperty, dataType.ToLower(), length, xPrec, xScale, nullable, colDefault, displayOrder, displayWidth, displayFormat, editFormat, colVisible };
 		}
 
 		/// <summary>
@@ -151,7 +143,7 @@ namespace XPGrid.DBStruct
 		/// </summary>
 		public bool AddColumn()
 		{
-			return Change("ALTER TABLE " + tableName + " ADD " + Definition(), 0);
+			return Change(new object[] { "ALTER TABLE " + tableName + " ADD " + Definition() }, InsertStatement());
 		}
 
 		/// <summary>
@@ -159,7 +151,9 @@ namespace XPGrid.DBStruct
 		/// </summary>
 		public bool AlterColumn()
 		{
-			return Change("ALTER TABLE " + tableName + " ALTER COLUMN " + Definition(), 1);
+			return Change(new object[] { "ALTER TABLE " + tableName + " ALTER COLUMN " + Definition() },
+				new object[] { "update xpGrid_Fields set DisplayLabel = ?, ColProperty = ?, DataType = ?, Length = ?, XPrec = ?, XScale = ?, Nullable = ?, ColDefault = ?, DisplayOrder = ?, DisplayWidth = ?, DisplayFormat = ?, EditFormat = ?, ColVisible = ? where TableName = ? and ColName = ?",
+					displayLabel, colProperty, dataType.ToLower(), length, xPrec, xScale, nullable, colDefault, displayOrder, displayWidth, displayFormat, editFormat, colVisible, tableName, colName });
 		}
 
 		/// <summary>
@@ -167,43 +161,21 @@ namespace XPGrid.DBStruct
 		/// </summary>
 		public bool DropColumn()
 		{
-			return Change("ALTER TABLE " + tableName + " DROP COLUMN " + colName, 2);
+			return Change(new object[] { "ALTER TABLE " + tableName + " DROP COLUMN " + colName },
+				new object[] { "delete from xpGrid_FieldRights where ColumnID = ?", columnID },
+				new object[] { "delete from xpGrid_Fields where ColumnID = ?", columnID });
 		}
 
-		private bool Change(string ddl, int kind)
+		/// <summary>
+		/// 执行改表语句和字典语句；成功时清空应用程序的字典副本，失败时 PException 为数据库的异常
+		/// </summary>
+		private bool Change(params object[][] statements)
 		{
-			OleDBHandler dbh = null;
-			try
-			{
-				dbh = new OleDBHandler();
-				dbh.Execute(ddl);
-				if(kind == 0)
-				{
-					InsertDictionaryRow(dbh);
-				}
-				else if(kind == 1)
-				{
-					dbh.Execute("update xpGrid_Fields set DisplayLabel = ?, ColProperty = ?, DataType = ?, Length = ?, XPrec = ?, XScale = ?, Nullable = ?, ColDefault = ?, DisplayOrder = ?, DisplayWidth = ?, DisplayFormat = ?, EditFormat = ?, ColVisible = ? where TableName = ? and ColName = ?",
-						displayLabel, colProperty, dataType.ToLower(), length, xPrec, xScale, nullable, colDefault, displayOrder, displayWidth, displayFormat, editFormat, colVisible, tableName, colName);
-				}
-				else
-				{
-					dbh.Execute("delete from xpGrid_FieldRights where ColumnID = ?", columnID);
-					dbh.Execute("delete from xpGrid_Fields where ColumnID = ?", columnID);
-				}
-				new XPGrid.Public.TDataDictionary().ClearSystemDictionary();
-				return true;
-			}
-			catch(Exception e)
-			{
-				pException = e;
+			pException = OleDBHandler.ExecuteAll(statements);
+			if(pException != null)
 				return false;
-			}
-			finally
-			{
-				if(dbh != null)
-					dbh.Close();
-			}
+			new XPGrid.Public.TDataDictionary().ClearSystemDictionary();
+			return true;
 		}
 		#endregion
 	}

@@ -37,7 +37,7 @@ namespace XPGrid.DBStruct
 		public CDBTable(string tableName)
 		{
 			this.tableName = tableName;
-			DataTable dt = Query("select * from xpGrid_Tables where TableName = ?", tableName);
+			DataTable dt = OleDBHandler.QueryTable("select * from xpGrid_Tables where TableName = ?", tableName);
 			if(dt.Rows.Count > 0)
 				Load(dt.Rows[0]);
 		}
@@ -54,19 +54,6 @@ namespace XPGrid.DBStruct
 			tableType = CDBField.ToInt(row["TableType"]);
 			tableOrder = CDBField.ToInt(row["TableOrder"]);
 			tableVisible = CDBField.ToInt(row["TableVisible"]);
-		}
-
-		internal static DataTable Query(string sql, params object[] values)
-		{
-			OleDBHandler dbh = new OleDBHandler();
-			try
-			{
-				return dbh.Query(sql, values).Tables[0];
-			}
-			finally
-			{
-				dbh.Close();
-			}
 		}
 
 		public void AddColumn(CDBField field)
@@ -89,30 +76,17 @@ namespace XPGrid.DBStruct
 			}
 			if(keys.Length > 0)
 				columns += ", PRIMARY KEY (" + keys + ")";
-			OleDBHandler dbh = null;
-			try
+			ArrayList statements = new ArrayList();
+			statements.Add(new object[] { "CREATE TABLE " + tableName + " (" + columns + ")" });
+			statements.Add(new object[] { "insert into xpGrid_Tables (TableName, TableLabel, TableType, TableOrder, TableVisible) values (?, ?, ?, ?, ?)",
+				tableName, tableLabel, tableType, tableOrder, tableVisible });
+			foreach(CDBField field in columnList)
 			{
-				dbh = new OleDBHandler();
-				dbh.Execute("CREATE TABLE " + tableName + " (" + columns + ")");
-				dbh.Execute("insert into xpGrid_Tables (TableName, TableLabel, TableType, TableOrder, TableVisible) values (?, ?, ?, ?, ?)",
-					tableName, tableLabel, tableType, tableOrder, tableVisible);
-				foreach(CDBField field in columnList)
-				{
-					field.TableName = tableName;
-					field.InsertDictionaryRow(dbh);
-				}
-				return true;
+				field.TableName = tableName;
+				statements.Add(field.InsertStatement());
 			}
-			catch(Exception e)
-			{
-				pException = e;
-				return false;
-			}
-			finally
-			{
-				if(dbh != null)
-					dbh.Close();
-			}
+			pException = OleDBHandler.ExecuteAll((object[][])statements.ToArray(typeof(object[])));
+			return pException == null;
 		}
 
 		/// <summary>
@@ -120,27 +94,14 @@ namespace XPGrid.DBStruct
 		/// </summary>
 		public bool DropTable()
 		{
-			OleDBHandler dbh = null;
-			try
-			{
-				dbh = new OleDBHandler();
-				dbh.Execute("DROP TABLE " + tableName);
-				dbh.Execute("delete from xpGrid_FieldRights where ColumnID in (select ColumnID from xpGrid_Fields where TableName = ?)", tableName);
-				dbh.Execute("delete from xpGrid_Fields where TableName = ?", tableName);
-				dbh.Execute("delete from xpGrid_Tables where TableName = ?", tableName);
-				new XPGrid.Public.TDataDictionary().ClearSystemDictionary();
-				return true;
-			}
-			catch(Exception e)
-			{
-				pException = e;
+			pException = OleDBHandler.ExecuteAll(new object[] { "DROP TABLE " + tableName },
+				new object[] { "delete from xpGrid_FieldRights where ColumnID in (select ColumnID from xpGrid_Fields where TableName = ?)", tableName },
+				new object[] { "delete from xpGrid_Fields where TableName = ?", tableName },
+				new object[] { "delete from xpGrid_Tables where TableName = ?", tableName });
+			if(pException != null)
 				return false;
-			}
-			finally
-			{
-				if(dbh != null)
-					dbh.Close();
-			}
+			new XPGrid.Public.TDataDictionary().ClearSystemDictionary();
+			return true;
 		}
 
 		/// <summary>
@@ -149,7 +110,7 @@ namespace XPGrid.DBStruct
 		public ArrayList GetColumnsInfo(string tableName)
 		{
 			ArrayList list = new ArrayList();
-			foreach(DataRow row in Query("select * from xpGrid_Fields where TableName = ? order by DisplayOrder, ColumnID", tableName).Rows)
+			foreach(DataRow row in OleDBHandler.QueryTable("select * from xpGrid_Fields where TableName = ? order by DisplayOrder, ColumnID", tableName).Rows)
 			{
 				list.Add(new CDBField(row));
 			}
@@ -162,7 +123,7 @@ namespace XPGrid.DBStruct
 		public ArrayList GetTablesByTypeID(int tableTypeID)
 		{
 			ArrayList list = new ArrayList();
-			foreach(DataRow row in Query("select * from xpGrid_Tables where TableType = ? order by TableOrder, TableName", tableTypeID).Rows)
+			foreach(DataRow row in OleDBHandler.QueryTable("select * from xpGrid_Tables where TableType = ? order by TableOrder, TableName", tableTypeID).Rows)
 			{
 				list.Add(new CDBTable(row));
 			}

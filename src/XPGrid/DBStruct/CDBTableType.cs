@@ -3,6 +3,7 @@ namespace XPGrid.DBStruct
 	using System;
 	using System.Collections;
 	using System.Data;
+	using DBHandler;
 
 	/// <summary>
 	/// CDBTableType 表类型（xpGrid_TableTypes 的一行）及其表和模板字段。
@@ -32,7 +33,7 @@ namespace XPGrid.DBStruct
 		public void LoadBasicType(int tableTypeID)
 		{
 			this.tableTypeID = tableTypeID;
-			DataTable dt = CDBTable.Query("select TableTypeDes, TablePrefix from xpGrid_TableTypes where TableTypeID = ?", tableTypeID);
+			DataTable dt = OleDBHandler.QueryTable("select TableTypeDes, TablePrefix from xpGrid_TableTypes where TableTypeID = ?", tableTypeID);
 			if(dt.Rows.Count > 0)
 			{
 				tableTypeDes = dt.Rows[0]["TableTypeDes"].ToString();
@@ -46,7 +47,7 @@ namespace XPGrid.DBStruct
 		public ArrayList GetTableTypes()
 		{
 			ArrayList list = new ArrayList();
-			foreach(DataRow row in CDBTable.Query("select * from xpGrid_TableTypes order by TableTypeID").Rows)
+			foreach(DataRow row in OleDBHandler.QueryTable("select * from xpGrid_TableTypes order by TableTypeID").Rows)
 			{
 				CDBTableType type = new CDBTableType(CDBField.ToInt(row["TableTypeID"]));
 				type.tableTypeDes = row["TableTypeDes"].ToString();
@@ -67,7 +68,7 @@ namespace XPGrid.DBStruct
 		public ArrayList GetColumns()
 		{
 			ArrayList list = new ArrayList();
-			foreach(DataRow row in CDBTable.Query("select * from xpGrid_TypeColumns where TableTypeID = ? order by DisplayOrder", tableTypeID).Rows)
+			foreach(DataRow row in OleDBHandler.QueryTable("select * from xpGrid_TypeColumns where TableTypeID = ? order by DisplayOrder", tableTypeID).Rows)
 			{
 				list.Add(new CDBField(row));
 			}

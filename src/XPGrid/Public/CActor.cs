@@ -31,7 +31,7 @@ namespace XPGrid.Public
 		public CActor(int actorID)
 		{
 			actorId = actorID;
-			DataTable dt = XPGrid.DBStruct.CDBTable.Query("select ActorName, ActorDes from xpGrid_Actors where ActorID = ?", actorID);
+			DataTable dt = OleDBHandler.QueryTable("select ActorName, ActorDes from xpGrid_Actors where ActorID = ?", actorID);
 			if(dt.Rows.Count > 0)
 			{
 				actorName = dt.Rows[0]["ActorName"].ToString();
@@ -45,7 +45,7 @@ namespace XPGrid.Public
 		public ArrayList GetAllActors()
 		{
 			ArrayList list = new ArrayList();
-			foreach(DataRow row in XPGrid.DBStruct.CDBTable.Query("select * from xpGrid_Actors order by ActorID").Rows)
+			foreach(DataRow row in OleDBHandler.QueryTable("select * from xpGrid_Actors order by ActorID").Rows)
 			{
 				CActor actor = new CActor();
 				actor.actorId = Convert.ToInt32(row["ActorID"]);
@@ -85,7 +85,7 @@ namespace XPGrid.Public
 		public ArrayList GetPermitedFunctions()
 		{
 			ArrayList list = new ArrayList();
-			foreach(DataRow row in XPGrid.DBStruct.CDBTable.Query("select FuncCode from xpGrid_ActorFuncs where ActorID = ?", actorId).Rows)
+			foreach(DataRow row in OleDBHandler.QueryTable("select FuncCode from xpGrid_ActorFuncs where ActorID = ?", actorId).Rows)
 			{
 				list.Add(row["FuncCode"].ToString().Trim());
 			}
@@ -159,27 +159,7 @@ namespace XPGrid.Public
 		/// </summary>
 		private static bool Execute(params object[][] statements)
 		{
-			OleDBHandler dbh = null;
-			try
-			{
-				dbh = new OleDBHandler();
-				foreach(object[] statement in statements)
-				{
-					object[] values = new object[statement.Length - 1];
-					Array.Copy(statement, 1, values, 0, values.Length);
-					dbh.Execute((string)statement[0], values);
-				}
-				return true;
-			}
-			catch(Exception)
-			{
-				return false;
-			}
-			finally
-			{
-				if(dbh != null)
-					dbh.Close();
-			}
+			return OleDBHandler.ExecuteAll(statements) == null;
 		}
 	}
 }

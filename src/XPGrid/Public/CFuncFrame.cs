@@ -2,6 +2,7 @@ namespace XPGrid.Public
 {
 	using System;
 	using System.Data;
+	using DBHandler;
 
 	/// <summary>
 	/// CFuncFrame 系统功能（xpGrid_Functions）。
@@ -13,7 +14,7 @@ namespace XPGrid.Public
 		/// </summary>
 		public DataView GetFunctions()
 		{
-			return XPGrid.DBStruct.CDBTable.Query("select * from xpGrid_Functions order by FuncCode").DefaultView;
+			return OleDBHandler.QueryTable("select * from xpGrid_Functions order by FuncCode").DefaultView;
 		}
 	}
 }

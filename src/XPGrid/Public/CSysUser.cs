@@ -24,19 +24,11 @@ namespace XPGrid.Public
 		/// </summary>
 		public int Login(string userName, string passWord)
 		{
-			OleDBHandler dbh = new OleDBHandler();
-			try
-			{
-				DataTable dt = dbh.Query("select UserID from xpGrid_Users where UserName = ? and PassWord = ?", userName, passWord).Tables[0];
-				if(dt.Rows.Count == 0)
-					return -1;
-				userID = Convert.ToInt32(dt.Rows[0]["UserID"]);
-				return userID;
-			}
-			finally
-			{
-				dbh.Close();
-			}
+			DataTable dt = OleDBHandler.QueryTable("select UserID from xpGrid_Users where UserName = ? and PassWord = ?", userName, passWord);
+			if(dt.Rows.Count == 0)
+				return -1;
+			userID = Convert.ToInt32(dt.Rows[0]["UserID"]);
+			return userID;
 		}
 
 		/// <summary>
@@ -46,18 +38,9 @@ namespace XPGrid.Public
 		{
 			HttpContext context = HttpContext.Current;
 			ArrayList actors = new ArrayList();
-			OleDBHandler dbh = new OleDBHandler();
-			try
+			foreach(DataRow row in OleDBHandler.QueryTable("select ActorID from xpGrid_UserActors where UserID = ?", int.Parse(context.User.Identity.Name)).Rows)
 			{
-				DataTable dt = dbh.Query("select ActorID from xpGrid_UserActors where UserID = ?", int.Parse(context.User.Identity.Name)).Tables[0];
-				foreach(DataRow row in dt.Rows)
-				{
-					actors.Add(row["ActorID"].ToString());
-				}
-			}
-			finally
-			{
-				dbh.Close();
+				actors.Add(row["ActorID"].ToString());
 			}
 			context.User = new GenericPrincipal(context.User.Identity, (string[])actors.ToArray(typeof(string)));
 		}
@@ -67,7 +50,7 @@ namespace XPGrid.Public
 		/// </summary>
 		public static void CheckFuncRight(int userID, string funcCode)
 		{
-			DataTable dt = XPGrid.DBStruct.CDBTable.Query("select count(*) from xpGrid_UserActors u inner join xpGrid_ActorFuncs f on f.ActorID = u.ActorID where u.UserID = ? and f.FuncCode = ?", userID, funcCode);
+			DataTable dt = OleDBHandler.QueryTable("select count(*) from xpGrid_UserActors u inner join xpGrid_ActorFuncs f on f.ActorID = u.ActorID where u.UserID = ? and f.FuncCode = ?", userID, funcCode);
 			if(Convert.ToInt32(dt.Rows[0][0]) == 0)
 			{
 				HttpContext.Current.Response.Write("您没有使用该功能的权限。");

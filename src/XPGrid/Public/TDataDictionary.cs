@@ -3,6 +3,7 @@ namespace XPGrid.Public
 	using System;
 	using System.Collections;
 	using System.Data;
+	using DBHandler;
 	using XPGrid.DBStruct;
 
 	/// <summary>
@@ -46,7 +47,7 @@ namespace XPGrid.Public
 		public ArrayList GetColumnsInfoForActor(string tableName, string condition, int actorID)
 		{
 			ArrayList list = new ArrayList();
-			foreach(DataRow row in CDBTable.Query("select f.*, r.ColRight from xpGrid_Fields f left join xpGrid_FieldRights r on r.ColumnID = f.ColumnID and r.ActorID = ? where f.TableName = ? and (" + condition + ") order by f.DisplayOrder, f.ColumnID", actorID, tableName).Rows)
+			foreach(DataRow row in OleDBHandler.QueryTable("select f.*, r.ColRight from xpGrid_Fields f left join xpGrid_FieldRights r on r.ColumnID = f.ColumnID and r.ActorID = ? where f.TableName = ? and (" + condition + ") order by f.DisplayOrder, f.ColumnID", actorID, tableName).Rows)
 			{
 				list.Add(new CDBField(row));
 			}
