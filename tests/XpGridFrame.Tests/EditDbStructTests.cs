@@ -65,6 +65,9 @@ namespace XpGridFrame.Tests
 			browser.Click("ucEditFormat1$btnConfirmEditFormat");
 			Assert.Contains("title=\"CODE(BM_Dept|)\"", browser.Html);
 			browser.Fields["txtTableName"] = "BM_Price";
+			browser.Fields["dlFields$ctl02$txtLength"] = "";
+			Assert.Contains("Input string was not in a correct format", browser.Click("btnSave"));
+			browser.Fields["dlFields$ctl02$txtLength"] = "50";
 			browser.Fields["txtTableLabel"] = "价格";
 			browser.Fields["dlFields$ctl03$txtColName"] = "Price";
 			browser.Fields["dlFields$ctl03$txtPrecision"] = "8";
@@ -129,14 +132,21 @@ namespace XpGridFrame.Tests
 			Assert.DoesNotContain("YW_Gone", Browse(browser, "select TableName from xpGrid_Tables union select TableName from xpGrid_Fields"));
 		}
 
+		/// <summary>Opens the Name column's edit format on a fresh table-properties page.</summary>
+		private static void OpenFormat(Browser browser, string page)
+		{
+			browser.Get(page);
+			browser.PostBack("dlTableProps$ctl02$lbtnEdit", "");
+			browser.PostBack("dlTableProps$ctl02$lbtnEditFormat", "");
+		}
+
 		[Fact]
 		public void EditFormatsComeBackIntoTheColumn()
 		{
 			Browser browser = Browser.SignedIn("admin", "admin");
 			CreateTable(browser, "YW_Format");
-			browser.Get(Prefix + "TableProperties.aspx?Table=YW_Format&TableLabel=x");
-			browser.PostBack("dlTableProps$ctl02$lbtnEdit", "");
-			browser.PostBack("dlTableProps$ctl02$lbtnEditFormat", "");
+			string page = Prefix + "TableProperties.aspx?Table=YW_Format&TableLabel=x";
+			OpenFormat(browser, page);
 			browser.Fields["ucEditFormat1$rblEditFormatType"] = "2";
 			browser.Click("ucEditFormat1$btnConfirmEditFormat");
 			Assert.Contains("title=\"MEMO\"", browser.Html);
@@ -157,14 +167,23 @@ namespace XpGridFrame.Tests
 
 			browser.PostBack("dlTableProps$ctl02$lbtnEditFormat", "");
 			Assert.Equal("Y", browser.Fields["ucEditFormat1$txtCbCheckValue"]);
+			browser.Fields["ucEditFormat1$rblEditFormatType"] = "5";
+			browser.Click("ucEditFormat1$btnConfirmEditFormat");
+			browser.PostBack("dlTableProps$ctl02$lbtnSave", "");
+			OpenFormat(browser, page);
+			Assert.Equal("5", browser.Fields["ucEditFormat1$rblEditFormatType"]);
 			browser.Fields["ucEditFormat1$rblEditFormatType"] = "4";
 			browser.PostBack("ucEditFormat1$rblEditFormatType", "");
 			Assert.Equal("JC_Staff", browser.Fields["ucEditFormat1$ddlLookupTableList"]);
 			Assert.Contains("<option value=\"StaffName\">姓名</option>", browser.Html);
 			browser.Fields["ucEditFormat1$ddlLookupTableFieldText"] = "StaffName";
+			browser.Fields["ucEditFormat1$txtLookCond"] = "Type=0";
 			browser.Click("ucEditFormat1$btnConfirmEditFormat");
 			browser.PostBack("dlTableProps$ctl02$lbtnSave", "");
-			Assert.Contains("LOOK(JC_Staff|ID|StaffName|)", Browse(browser, "select EditFormat from xpGrid_Fields where TableName = 'YW_Format'"));
+			Assert.Contains("LOOK(JC_Staff|ID|StaffName|Type=0)", Browse(browser, "select EditFormat from xpGrid_Fields where TableName = 'YW_Format'"));
+			OpenFormat(browser, page);
+			Assert.Equal("4", browser.Fields["ucEditFormat1$rblEditFormatType"]);
+			Assert.Equal("Type=0", browser.Fields["ucEditFormat1$txtLookCond"]);
 		}
 
 		[Fact]

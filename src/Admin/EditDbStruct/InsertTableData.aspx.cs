@@ -18,7 +18,7 @@ namespace XpGridFrame.Admin.EditDbStruct
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 			string tableName=Request.QueryString["Table"];
-			if(tableName != null && !Regex.IsMatch(tableName, @"^[\w\.]+$"))
+			if(tableName == null || !Regex.IsMatch(tableName, @"^[\w\.]+$"))
 				return;
 
 			XPGrid1.CommandText="select * from " + tableName;

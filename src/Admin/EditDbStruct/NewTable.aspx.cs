@@ -63,7 +63,12 @@ namespace XpGridFrame.Admin.EditDbStruct
 			}
 			catch(Exception e)
 			{
-				string ss=e.Message;
+				Response.Write(MsgHandlers.DisplayError(e));
+				Response.End();
+			}
+			finally
+			{
+				cHand.Close();
 			}
 			return null;
 		}
@@ -179,7 +184,7 @@ namespace XpGridFrame.Admin.EditDbStruct
 							cField.ColName=txtColName.Text;
 							cField.DisplayLabel=txtDisplayLabel.Text;
 							cField.ColProperty=int.Parse(cboColProperty.SelectedValue);
-							cField.DataType=cboType.SelectedItem.Text.ToUpper();
+							cField.DataType=cboType.SelectedValue.ToUpper();
 							if(cField.DataType.IndexOf("INT") >= 0)
 							{
 								if(chkIdentity.Checked)
@@ -225,7 +230,9 @@ namespace XpGridFrame.Admin.EditDbStruct
 				}
 				catch(Exception ex)
 				{
-					string ss=ex.Message;
+					// Response.End above stops the request by this exception; its error is already written.
+					if(!(ex is System.Threading.ThreadAbortException))
+						Response.Write(MsgHandlers.DisplayError(ex));
 				}
 			}
 		}

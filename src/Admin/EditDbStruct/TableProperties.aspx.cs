@@ -81,12 +81,15 @@ namespace XpGridFrame.Admin.EditDbStruct
 				// result set of sp_help has one row holding the owner.
 				DataTable dt = dbh.ExecuteWithQuery("exec sp_help '" + Request["table"].ToString().Replace("'", "''") + "'").Tables[0];
 				sValue = dt.Rows[0]["owner"].ToString();
-				dbh.Close( );
 			}
 			catch(Exception e)
 			{
 				Response.Write(MsgHandlers.DisplayError(e));
 				Response.End( );
+			}
+			finally
+			{
+				dbh.Close( );
 			}
 			return sValue;
 		}
@@ -101,12 +104,15 @@ namespace XpGridFrame.Admin.EditDbStruct
 				// first row.
 				DataTable dt = dbh.ExecuteWithQuery("exec sp_help '" + Request["table"].ToString().Replace("'", "''") + "'").Tables[0];
 				sValue = dt.Rows[0]["created_datetime"].ToString();
-				dbh.Close( );
 			}
 			catch(Exception e)
 			{
 				Response.Write(MsgHandlers.DisplayError(e));
 				Response.End( );
+			}
+			finally
+			{
+				dbh.Close( );
 			}
 			return sValue;
 		}
@@ -131,12 +137,15 @@ namespace XpGridFrame.Admin.EditDbStruct
 						break;
 					}
 				}
-				dbh.Close();
 			}
 			catch(Exception e)
 			{
 				Response.Write(MsgHandlers.DisplayError(e));
 				Response.End( );
+			}
+			finally
+			{
+				dbh.Close();
 			}
 			return strPKey;
 		}
@@ -353,7 +362,7 @@ namespace XpGridFrame.Admin.EditDbStruct
 					CurColumn.ColName = txtColName.Text;
 					CurColumn.DisplayLabel = txtDisplayLabel.Text;
 					CurColumn.ColProperty = int.Parse(ddlProperty.SelectedValue);
-					CurColumn.DataType = ddlType.SelectedItem.Text.ToUpper();
+					CurColumn.DataType = ddlType.SelectedValue.ToUpper();
 					// IDENTITY is appended only to types whose name contains "INT", so "BIGINT"
 					// and "SMALLINT" qualify too.
 					if(CurColumn.DataType.IndexOf("INT") >= 0 && chkIDNote.Checked)
@@ -492,6 +501,10 @@ namespace XpGridFrame.Admin.EditDbStruct
 			{
 				Response.Write(MsgHandlers.DisplayError(e));
 				Response.End( );
+			}
+			finally
+			{
+				dbh.Close( );
 			}
 			return null;
 		}

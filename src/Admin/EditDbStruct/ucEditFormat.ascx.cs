@@ -176,6 +176,10 @@ namespace XpGridFrame.Admin.EditDbStruct
 			{
 				this.rblEditFormatType.SelectedIndex=2;
 			}
+			else if(this.EditFormat=="PASSWORD")
+			{
+				this.rblEditFormatType.SelectedIndex=5;
+			}
 			else if(this.EditFormat.IndexOf("CHECK")==0)
 			{
 				this.rblEditFormatType.SelectedIndex=1;
@@ -216,6 +220,7 @@ namespace XpGridFrame.Admin.EditDbStruct
 			}
 			else if(this.EditFormat.IndexOf("LOOK(")==0)
 			{
+				this.rblEditFormatType.SelectedIndex=4;
 				// LOOK(table|valueField|textField|condition). The value field comes before the
 				// text field. For example "LOOK(T|ID|Name|)" selects value field ID, text field
 				// Name and an empty condition.
@@ -227,6 +232,7 @@ namespace XpGridFrame.Admin.EditDbStruct
 					string valueFieldName=m.Groups[2].Value;
 					string textFieldname=m.Groups[3].Value;
 					string lookCondition=m.Groups[4].Value;
+					this.txtLookCond.Text=lookCondition;
 					if(this.ddlLookupTableList.Items.FindByValue(lookTableName)!=null)
 					{
 						// The field lists are rebound from this table before the saved field names
