@@ -46,10 +46,12 @@ namespace XpGridFrame.Tests
 			browser.Fields["txtActorName"] = "审核员";
 			Assert.Contains(">审核员<", browser.Click("btnEdit"));
 
+			AddRole(browser, "后继员");
 			browser.PostBack("trvActorTree", index);
 			html = browser.Click("btnDel");
 			Assert.DoesNotContain(">审核员<", html);
 			Assert.Contains(">普通用户</a>", html);
+			Assert.Contains(">后继员<", browser.Click("btnEdit"));
 			Assert.DoesNotContain(">审核员<", browser.Get(Prefix + "ActorsTree.aspx"));
 		}
 

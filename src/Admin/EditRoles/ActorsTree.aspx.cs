@@ -47,8 +47,8 @@ namespace XpGridFrame.Admin.EditRoles
 		/// </summary>
 		private void BuildTree()
 		{
-			// The selected index is positional and saved before clearing. After a delete it may
-			// point to a different role or to no node at all.
+			// The selected index is positional and saved before clearing. A delete selects the
+			// root first, so the index never passes to the role that follows the deleted one.
 			string selectedNodeIndex=string.Empty;
 			if(this.trvActorTree.Nodes.Count>0)
 			{
@@ -166,6 +166,7 @@ namespace XpGridFrame.Admin.EditRoles
 			XPGrid.Public.CActor tmpActor=new XPGrid.Public.CActor(int.Parse(node.NodeData));	
 			tmpActor.DeleteActor();
 			// Rebuilt so that the deleted role's node disappears.
+			this.trvActorTree.SelectedNodeIndex="0";
 			BuildTree();
 		}
 

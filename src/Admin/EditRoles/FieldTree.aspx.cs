@@ -199,7 +199,7 @@ namespace XpGridFrame.Admin.EditRoles
 				(Microsoft.Web.UI.WebControls.TreeNode)(ANode.Parent);
 			if (Permission == 2)
 			{
-				parent.ImageUrl = "../../Images/ViewRight.gif";
+				parent.ImageUrl = "../../Images/HaveRight.gif";
 				return;
 			}
 			for (int i=0; i<parent.Nodes.Count; i++)
@@ -217,6 +217,10 @@ namespace XpGridFrame.Admin.EditRoles
 			if (haveview)
 			{
 				parent.ImageUrl = "../../Images/ViewRight.gif";
+			}
+			else
+			{
+				parent.ImageUrl = "../../Images/NoRight.gif";
 			}
 		}
 		#endregion
