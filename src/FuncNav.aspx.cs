@@ -23,7 +23,7 @@ namespace XpGridFrame
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 			string LabN ="";
-			// lstep is the height of one collapsed header. It reaches CreateFrist in the LabHeight
+			// lstep is the height of one collapsed header. It reaches CreateFirst in the LabHeight
 			// slot and becomes the script's headHeight.
 			string lstep="22";//每项菜单高度
 			string MenuHeight="";//菜单板高度
@@ -73,7 +73,7 @@ namespace XpGridFrame
 						MenuHeight=Lms.ToString();
 						// Arguments line up by position, not name: lstep fills LabHeight and
 						// LabHeight fills MenuBodyHeight.
-						htmlCode+=CreateFrist(LabN,lstep,MenuHeight,LabHeight,MoveSpeed,GenColor,GenSunColor,GenDarkColor,NowColor,NowSunColor,NowDarkColor,MenuColor,MenuSunColor,MenuDarkColor);
+						htmlCode+=CreateFirst(LabN,lstep,MenuHeight,LabHeight,MoveSpeed,GenColor,GenSunColor,GenDarkColor,NowColor,NowSunColor,NowDarkColor,MenuColor,MenuSunColor,MenuDarkColor);
 						// The first reader must be closed before dBHandler runs the next query.
 						reader.Close();
 					}
@@ -174,7 +174,7 @@ namespace XpGridFrame
 							hei_pix+=short.Parse(lstep);
 					}
 						
-					// Closes the mainboard div that CreateFrist opens.
+					// Closes the mainboard div that CreateFirst opens.
 					htmlCode+="</div>";
 					// A second registration under the key "clientScript" on the same page is
 					// ignored.
@@ -201,7 +201,7 @@ namespace XpGridFrame
 		/// Returns script globals and functions, CSS, and the opening mainboard div with its two
 		/// arrow images. The caller closes the div.
 		/// </summary>
-		private string CreateFrist(string LabN,string LabHeight,string MenuHeight,string MenuBodyHeight,string MoveSpeed,string GenColor,string GenSunColor,string GenDarkColor,string NowColor,string NowSunColor,string NowDarkColor,string MenuColor,string MenuSunColor,string MenuDarkColor)
+		private string CreateFirst(string LabN,string LabHeight,string MenuHeight,string MenuBodyHeight,string MoveSpeed,string GenColor,string GenSunColor,string GenDarkColor,string NowColor,string NowSunColor,string NowDarkColor,string MenuColor,string MenuSunColor,string MenuDarkColor)
 		{
 			string s= " ";
 			// These globals are read by moveme, moveup and movedown.

@@ -8,7 +8,7 @@
 		<form id="Form1" method="post" runat="server">
 			<asp:TextBox id="txtSTMT" runat="server" TextMode="MultiLine" Rows="4" Columns="80"></asp:TextBox><br>
 			<asp:Button id="btnRun" runat="server" Text="执行"></asp:Button><br>
-			<asp:DataGrid id="dgQueury" runat="server" CellPadding="3" BorderWidth="1px"></asp:DataGrid>
+			<asp:DataGrid id="dgQuery" runat="server" CellPadding="3" BorderWidth="1px"></asp:DataGrid>
 		</form>
 	</body>
 </HTML>

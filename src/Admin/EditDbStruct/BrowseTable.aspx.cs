@@ -19,7 +19,7 @@ namespace XpGridFrame.Admin.EditDbStruct
 	public class BrowseTable : System.Web.UI.Page
 	{
 		protected System.Web.UI.WebControls.Button btnRun;
-		protected System.Web.UI.WebControls.DataGrid dgQueury;
+		protected System.Web.UI.WebControls.DataGrid dgQuery;
 		protected System.Web.UI.WebControls.TextBox txtSTMT;
 		
 		/// <summary>
@@ -62,8 +62,8 @@ namespace XpGridFrame.Admin.EditDbStruct
 				OleDBHandler Obj_Handler = new OleDBHandler();
 				try
 				{
-					dgQueury.DataSource = Obj_Handler.ExecuteWithQuery(txtSTMT.Text);
-					dgQueury.DataBind();
+					dgQuery.DataSource = Obj_Handler.ExecuteWithQuery(txtSTMT.Text);
+					dgQuery.DataBind();
 				}
 				catch(Exception ee)
 				{

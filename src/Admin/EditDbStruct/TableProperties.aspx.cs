@@ -230,7 +230,7 @@ namespace XpGridFrame.Admin.EditDbStruct
 				this.dlTableProps.DataBind();
 				// Clearing the flag makes SaveEdit alter the existing column instead of adding
 				// one.
-				this.ViewState["InserFlag"] = false;
+				this.ViewState["InsertFlag"] = false;
 				return;
 			}
 			// 如果单击的是“保存修改”
@@ -293,7 +293,7 @@ namespace XpGridFrame.Admin.EditDbStruct
 		protected void btnAddColumn_Click(object sender, System.EventArgs e)
 		{
 			// 如果已经插入了即将插入的一行
-			if(this.ViewState["InserFlag"]!=null && (bool)this.ViewState["InserFlag"]==true)
+			if(this.ViewState["InsertFlag"]!=null && (bool)this.ViewState["InsertFlag"]==true)
 				return;
 
 			XPGrid.DBStruct.CDBTable CurTable = new XPGrid.DBStruct.CDBTable(Request.QueryString["Table"]);
@@ -313,7 +313,7 @@ namespace XpGridFrame.Admin.EditDbStruct
 			this.dlTableProps.DataSource = al;
 			this.dlTableProps.DataBind();
 			// 置插入标记
-			this.ViewState["InserFlag"] = true;
+			this.ViewState["InsertFlag"] = true;
 			dlTableProps.Visible = true;
 			ucEditFormat1.Visible = false;
 		}
@@ -393,7 +393,7 @@ namespace XpGridFrame.Admin.EditDbStruct
 					bool blnResult = false;
 					// The cast needs the flag to be set. The edit and add commands are what set
 					// it.
-					if((bool)this.ViewState["InserFlag"])
+					if((bool)this.ViewState["InsertFlag"])
 					{
 						blnResult = CurColumn.AddColumn( );
 					}

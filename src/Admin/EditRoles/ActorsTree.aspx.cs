@@ -74,13 +74,13 @@ namespace XpGridFrame.Admin.EditRoles
 			ArrayList actorList=tmpActor.GetAllActors();
 			foreach(object obj in actorList)
 			{
-				XPGrid.Public.CActor tmpAcotr=(XPGrid.Public.CActor)obj;
+				XPGrid.Public.CActor actor=(XPGrid.Public.CActor)obj;
 				node=new Microsoft.Web.UI.WebControls.TreeNode();
-				node.Text=tmpAcotr.ActorName;
+				node.Text=actor.ActorName;
 				// Holds the role id as text, which the handlers turn back into a number with
 				// int.Parse.
-				node.NodeData=tmpAcotr.ActorId.ToString();
-				node.NavigateUrl="FuncTree.aspx?ActorID="+tmpAcotr.ActorId.ToString();
+				node.NodeData=actor.ActorId.ToString();
+				node.NavigateUrl="FuncTree.aspx?ActorID="+actor.ActorId.ToString();
 				// Opens the role's function tree in the frame named "main".
 				node.Target="main";
 				this.trvActorTree.Nodes[0].Nodes.Add(node);

@@ -44,7 +44,7 @@ namespace XpGridFrame.Admin.EditRoles
             CActor actor = new CActor(Int32.Parse(Request.QueryString["ActorID"]));
             // funcList holds the codes of functions already granted, and it decides each
             // checkbox's initial state. It is set only while the tree is built.
-            funcList = actor.GetPermitedFunctions();
+            funcList = actor.GetPermittedFunctions();
 			AddFunc(root.NodeData, root);
 		}
 
@@ -123,8 +123,8 @@ namespace XpGridFrame.Admin.EditRoles
 			
 			GetCheckID(actor.ActorId, funArr, trvFuncTree.Nodes);
 
-            actor.PermitedFuncs = funArr;
-            actor.UpdatePermitedFunctions();						//更新数据库中的信息
+            actor.PermittedFuncs = funArr;
+            actor.UpdatePermittedFunctions();						//更新数据库中的信息
 		}
 
 		 

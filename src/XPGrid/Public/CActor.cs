@@ -13,13 +13,13 @@ namespace XPGrid.Public
 		private int actorId;
 		private string actorName = "";
 		private string actorDes = "";
-		private ArrayList permitedFuncs = new ArrayList();
+		private ArrayList permittedFuncs = new ArrayList();
 
 		public int ActorId { get { return actorId; } set { actorId = value; } }
 		public string ActorName { get { return actorName; } set { actorName = value; } }
 		public string ActorDes { get { return actorDes; } set { actorDes = value; } }
-		/// <summary>角色的功能（CFunAssign），由 UpdatePermitedFunctions 保存</summary>
-		public ArrayList PermitedFuncs { get { return permitedFuncs; } set { permitedFuncs = value; } }
+		/// <summary>角色的功能（CFunAssign），由 UpdatePermittedFunctions 保存</summary>
+		public ArrayList PermittedFuncs { get { return permittedFuncs; } set { permittedFuncs = value; } }
 
 		public CActor()
 		{
@@ -82,7 +82,7 @@ namespace XPGrid.Public
 		/// <summary>
 		/// 角色拥有的功能代码（string）
 		/// </summary>
-		public ArrayList GetPermitedFunctions()
+		public ArrayList GetPermittedFunctions()
 		{
 			ArrayList list = new ArrayList();
 			foreach(DataRow row in OleDBHandler.QueryTable("select FuncCode from xpGrid_ActorFuncs where ActorID = ?", actorId).Rows)
@@ -93,13 +93,13 @@ namespace XPGrid.Public
 		}
 
 		/// <summary>
-		/// 以 PermitedFuncs 替换角色的全部功能
+		/// 以 PermittedFuncs 替换角色的全部功能
 		/// </summary>
-		public bool UpdatePermitedFunctions()
+		public bool UpdatePermittedFunctions()
 		{
 			ArrayList statements = new ArrayList();
 			statements.Add(new object[] { "delete from xpGrid_ActorFuncs where ActorID = ?", actorId });
-			foreach(CFunAssign assign in permitedFuncs)
+			foreach(CFunAssign assign in permittedFuncs)
 			{
 				statements.Add(new object[] { "insert into xpGrid_ActorFuncs (ActorID, FuncCode) values (?, ?)", actorId, assign.FuncCode });
 			}
