@@ -44,32 +44,32 @@ namespace XpGridFrame.Admin.EditDbStruct
 		}
 		public static string DisplayMessage(string message)
 		{
-			string message0 = "<html>";
-			message0 += "<head>";
-			message0 += "<LINK href=\"StyleSheets/css.css\" type=\"text/css\" rel=\"stylesheet\">";
-			message0 += "</head>";
-			message0 += "<body>";
-			message0 += "<table width=\"100%\" height=\"80%\">";
-			message0 += "<tr><td valign=\"middle\">";
-			message0 += "<center>";
-			message0 += "<table class=\"TableStyle\" cellpadding=\"0\" cellspacing=\"0\" width=\"400\">";
-			message0 += "<tr><td class=\"WindowHeader\">";
-			message0 += "<a href=\"javascript:history.back();\" ONMOUSEOUT=\"document['CloseImage'].src = 'images/close.gif';\" ONMOUSEOVER=\"document['CloseImage'].src = 'images/close_over.gif';\">";
-			message0 += "<img src=\"images/close.gif\" align=\"right\" border=\"0\" name=\"CloseImage\"></a>";
-			message0 += "&nbsp;ASP Enterprise Manager Message";
-			message0 += "</td></tr>";
-			message0 += "<tr><td class=\"TableHeader\" align=\"center\">";
-			message0 += "<table cellpadding=\"10\" class=\"MainStyle\" width=\"100%\"><tr><Td align=\"center\">";
-			message0 += "<img src=\"images/IconInformation.gif\" align=\"left\">";
-			message0 += message + "<br><br>";
-			message0 += "</td></tr></table>";
-			message0 += "</td></tr>";
-			message0 += "</table><br>";
-			message0 += "</td></tr>";
-			message0 += "</table><br>";
-			message0 += "</body>";
-			message0 += "</html>";
-			return message0;
+			string html = "<html>";
+			html += "<head>";
+			html += "<LINK href=\"StyleSheets/css.css\" type=\"text/css\" rel=\"stylesheet\">";
+			html += "</head>";
+			html += "<body>";
+			html += "<table width=\"100%\" height=\"80%\">";
+			html += "<tr><td valign=\"middle\">";
+			html += "<center>";
+			html += "<table class=\"TableStyle\" cellpadding=\"0\" cellspacing=\"0\" width=\"400\">";
+			html += "<tr><td class=\"WindowHeader\">";
+			html += "<a href=\"javascript:history.back();\" ONMOUSEOUT=\"document['CloseImage'].src = 'images/close.gif';\" ONMOUSEOVER=\"document['CloseImage'].src = 'images/close_over.gif';\">";
+			html += "<img src=\"images/close.gif\" align=\"right\" border=\"0\" name=\"CloseImage\"></a>";
+			html += "&nbsp;ASP Enterprise Manager Message";
+			html += "</td></tr>";
+			html += "<tr><td class=\"TableHeader\" align=\"center\">";
+			html += "<table cellpadding=\"10\" class=\"MainStyle\" width=\"100%\"><tr><Td align=\"center\">";
+			html += "<img src=\"images/IconInformation.gif\" align=\"left\">";
+			html += message + "<br><br>";
+			html += "</td></tr></table>";
+			html += "</td></tr>";
+			html += "</table><br>";
+			html += "</td></tr>";
+			html += "</table><br>";
+			html += "</body>";
+			html += "</html>";
+			return html;
 		}
 	}
 }

@@ -33,8 +33,8 @@ namespace XpGridFrame.Admin.EditDbStruct
 		{
 			if(!IsPostBack)
 			{
-				CDBTableType cTable=new CDBTableType(int.Parse(Request.QueryString["TableTypeID"]));
-				ArrayList lstCol=cTable.GetColumns();
+				CDBTableType cTableType=new CDBTableType(int.Parse(Request.QueryString["TableTypeID"]));
+				ArrayList lstCol=cTableType.GetColumns();
 				for(int i=0;i<100;i++)
 				{
 					lstCol.Add(new CDBField());
@@ -42,8 +42,8 @@ namespace XpGridFrame.Admin.EditDbStruct
 				dlFields.DataSource=lstCol;
 				dlFields.DataBind();
 
-				cTable.LoadBasicType(cTable.TableTypeID);
-				txtTableName.Text=cTable.TablePrefix;
+				cTableType.LoadBasicType(cTableType.TableTypeID);
+				txtTableName.Text=cTableType.TablePrefix;
 
 
 				ucEditFormat1.Visible=false;

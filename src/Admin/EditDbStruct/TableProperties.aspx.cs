@@ -352,7 +352,7 @@ namespace XpGridFrame.Admin.EditDbStruct
 					TextBox txtScale = (TextBox)item.FindControl("txtScale");
 					CheckBox chkAllowNull = (CheckBox)item.FindControl("chkNull");
 					TextBox txtDefault = (TextBox)item.FindControl("txtDefault");
-					CheckBox chkIDNote = (CheckBox)item.FindControl("chkIdentity");
+					CheckBox chkIdentity = (CheckBox)item.FindControl("chkIdentity");
 					TextBox txtDisplayOrder = (TextBox)item.FindControl("txtDisplayOrder");
 					TextBox txtDisplayWidth = (TextBox)item.FindControl("txtDisplayWidth");
 					TextBox txtDisplayFormat = (TextBox)item.FindControl("txtDisplayFormat");
@@ -365,7 +365,7 @@ namespace XpGridFrame.Admin.EditDbStruct
 					CurColumn.DataType = ddlType.SelectedValue.ToUpper();
 					// IDENTITY is appended only to types whose name contains "INT", so "BIGINT"
 					// and "SMALLINT" qualify too.
-					if(CurColumn.DataType.IndexOf("INT") >= 0 && chkIDNote.Checked)
+					if(CurColumn.DataType.IndexOf("INT") >= 0 && chkIdentity.Checked)
 					{
 						CurColumn.DataType += " IDENTITY";
 					}

@@ -230,7 +230,7 @@ namespace XpGridFrame.Admin.EditDbStruct
 					System.Text.RegularExpressions.Match m=System.Text.RegularExpressions.Regex.Match(this.EditFormat,strRegex,System.Text.RegularExpressions.RegexOptions.IgnoreCase);
 					string lookTableName=m.Groups[1].Value;
 					string valueFieldName=m.Groups[2].Value;
-					string textFieldname=m.Groups[3].Value;
+					string textFieldName=m.Groups[3].Value;
 					string lookCondition=m.Groups[4].Value;
 					this.txtLookCond.Text=lookCondition;
 					if(this.ddlLookupTableList.Items.FindByValue(lookTableName)!=null)
@@ -256,9 +256,9 @@ namespace XpGridFrame.Admin.EditDbStruct
 						this.ddlLookupTableFieldValue.DataBind();			
 
 
-						if(this.ddlLookupTableFieldText.Items.FindByValue(textFieldname)!=null)
+						if(this.ddlLookupTableFieldText.Items.FindByValue(textFieldName)!=null)
 						{
-							this.ddlLookupTableFieldText.Items.FindByValue(textFieldname).Selected=true;
+							this.ddlLookupTableFieldText.Items.FindByValue(textFieldName).Selected=true;
 						}
 
 						if(this.ddlLookupTableFieldValue.Items.FindByValue(valueFieldName)!=null)

@@ -32,13 +32,13 @@ namespace XpGridFrame.Admin.EditRoles
 
 		public void BuildTree(int actorID)
 		{
-			Microsoft.Web.UI.WebControls.TreeNode root;
+			Microsoft.Web.UI.WebControls.TreeNode node;
 
 			trvField.Nodes.Clear();
-			root = new Microsoft.Web.UI.WebControls.TreeNode();
-			root.Text = "数据表树";
-			root.ID = "Root";
-			trvField.Nodes.Add(root);
+			node = new Microsoft.Web.UI.WebControls.TreeNode();
+			node.Text = "数据表树";
+			node.ID = "Root";
+			trvField.Nodes.Add(node);
 
             
 			CDBTableType dbtTableType = new CDBTableType(2);
@@ -46,15 +46,15 @@ namespace XpGridFrame.Admin.EditRoles
 
 			foreach (CDBTableType dbTT in tabletypeList)
 			{
-				root = new Microsoft.Web.UI.WebControls.TreeNode();
-				root.Text = dbTT.TableTypeDes;
-				root.NodeData = dbTT.TableTypeID.ToString();
-				root.ID = "TableType";
-				root.ImageUrl = "../EditDbStruct/images/Large_Icons_TableProps.gif";
+				node = new Microsoft.Web.UI.WebControls.TreeNode();
+				node.Text = dbTT.TableTypeDes;
+				node.NodeData = dbTT.TableTypeID.ToString();
+				node.ID = "TableType";
+				node.ImageUrl = "../EditDbStruct/images/Large_Icons_TableProps.gif";
 
 				// Type nodes hang under Nodes[0], the single root added above; the table loop
 				// below depends on that shape.
-				trvField.Nodes[0].Nodes.Add(root);
+				trvField.Nodes[0].Nodes.Add(node);
 			}
 			
             for (int i=0; i<trvField.Nodes[0].Nodes.Count; i++)
@@ -68,13 +68,13 @@ namespace XpGridFrame.Admin.EditRoles
 
 					foreach (CDBTable dbTable in tableList)
 					{
-						root = new Microsoft.Web.UI.WebControls.TreeNode();
-						root.Text = dbTable.TableLabel;
-						root.NodeData = dbTable.TableName;
-						root.ID = "Table";
-						root.ImageUrl = "../../Images/NoRight.gif";
+						node = new Microsoft.Web.UI.WebControls.TreeNode();
+						node.Text = dbTable.TableLabel;
+						node.NodeData = dbTable.TableName;
+						node.ID = "Table";
+						node.ImageUrl = "../../Images/NoRight.gif";
 
-						trvField.Nodes[0].Nodes[i].Nodes.Add(root);
+						trvField.Nodes[0].Nodes[i].Nodes.Add(node);
 					}	
 				}
 			}
@@ -86,18 +86,18 @@ namespace XpGridFrame.Admin.EditRoles
 		{
 			Microsoft.Web.UI.WebControls.TreeNode child = null;
     
-			foreach (Microsoft.Web.UI.WebControls.TreeNode Node1 in trvField.Nodes[0].Nodes)
+			foreach (Microsoft.Web.UI.WebControls.TreeNode typeNode in trvField.Nodes[0].Nodes)
 			{
-				for (int j=0; j<Node1.Nodes.Count; j++)
+				for (int j=0; j<typeNode.Nodes.Count; j++)
 				{
-					string tableName = Node1.Nodes[j].NodeData;
+					string tableName = typeNode.Nodes[j].NodeData;
 					// Only columns with ColVisible above zero appear, each with its ColRight for
 					// this actor.
-					ArrayList arrLi = new TDataDictionary().GetColumnsInfoForActor(tableName,"ColVisible > 0", Int32.Parse(Request.QueryString["ActorID"]));
-					for (int i=0; i<arrLi.Count; i++)
+					ArrayList fieldList = new TDataDictionary().GetColumnsInfoForActor(tableName,"ColVisible > 0", Int32.Parse(Request.QueryString["ActorID"]));
+					for (int i=0; i<fieldList.Count; i++)
 					{
 						child = new Microsoft.Web.UI.WebControls.TreeNode();
-						CDBField field = (CDBField)arrLi[i];
+						CDBField field = (CDBField)fieldList[i];
 						child.Text = field.DisplayLabel; 
 						child.NodeData  =  field.ColumnID.ToString();
 						child.ID = "Field";
@@ -120,7 +120,7 @@ namespace XpGridFrame.Admin.EditRoles
 							child.ImageUrl = "../../Images/NoRight.gif";
 						}
 
-						Node1.Nodes[j].Nodes.Add(child);
+						typeNode.Nodes[j].Nodes.Add(child);
 					}
 					// child still holds the last field added, possibly from an earlier table, so
 					// with a table that has no fields this refreshes that earlier table's icon
@@ -159,7 +159,7 @@ namespace XpGridFrame.Admin.EditRoles
 		/// <summary>
 		/// 设置节点对应的图标
 		/// </summary>
-		/// <param name="pNode">节点</param>
+		/// <param name="ANode">节点</param>
 		/// <param name="Permission">权限</param>
 		private void SetPermission(Microsoft.Web.UI.WebControls.TreeNode ANode, int Permission)
 		{
@@ -191,7 +191,7 @@ namespace XpGridFrame.Admin.EditRoles
 		/// <summary>
 		/// 如果有一个子节点具有编辑权限,则指定给父节点编辑权限
 		/// </summary>
-		/// <param name="pNode">节点</param>
+		/// <param name="ANode">节点</param>
 		private void SetParentImage(Microsoft.Web.UI.WebControls.TreeNode ANode, int Permission)
 		{
 			bool haveview = false;
@@ -235,7 +235,7 @@ namespace XpGridFrame.Admin.EditRoles
 			SetRight(1);
 		}
 
-		private void SetRight(int allowEdit)
+		private void SetRight(int right)
 		{
             // A missing ActorID makes Int32.Parse throw, and IDs of zero or below do nothing.
             if (Int32.Parse(Request.QueryString["ActorID"]) <= 0)
@@ -250,12 +250,12 @@ namespace XpGridFrame.Admin.EditRoles
 			//如果授权类型是表类型的话
 			if (SelectedNode.ID == "TableType")
 			{
-			    if (actor.AddFieldPermissionByTableType(Int32.Parse(SelectedNode.NodeData),allowEdit))
+			    if (actor.AddFieldPermissionByTableType(Int32.Parse(SelectedNode.NodeData),right))
 			    {
 				    Response.Write("<script language=\"javascript\" >alert(\"授权成功\")</script>");
 				    // The icons are updated only after the database call succeeds, so the tree
 				    // shows the stored state.
-				    SetPermission(SelectedNode, allowEdit);
+				    SetPermission(SelectedNode, right);
 			    }
 			    else
 			    {
@@ -264,10 +264,10 @@ namespace XpGridFrame.Admin.EditRoles
 			}
 			else if (SelectedNode.ID=="Table")
 			{
-				if (actor.AddFieldPermission(SelectedNode.NodeData,allowEdit))
+				if (actor.AddFieldPermission(SelectedNode.NodeData,right))
 				{
 					Response.Write("<script language=\"javascript\" >alert(\"授权成功\")</script>");
-					SetPermission(SelectedNode, allowEdit);
+					SetPermission(SelectedNode, right);
 				}
 				else
 				{
@@ -282,13 +282,13 @@ namespace XpGridFrame.Admin.EditRoles
 				string tableName = parent.NodeData;
 
 				bool bSuccess = true;
-					bSuccess = actor.AddFieldPermission(fieldID,allowEdit);
+					bSuccess = actor.AddFieldPermission(fieldID,right);
 					
 				if (bSuccess)
 				{
 					Response.Write("<script language=\"javascript\" >alert(\"授权成功\")</script>");
-					SetPermission(SelectedNode, allowEdit);
-					SetParentImage(SelectedNode,allowEdit);
+					SetPermission(SelectedNode, right);
+					SetParentImage(SelectedNode,right);
 				}
 				else
 				{
