@@ -119,11 +119,7 @@ namespace XpGridFrame
 							htmlCode+="<tr>";
 							htmlCode+="<td  class='bodytd' align='center' valign='top'   >";
 
-							int lstop=0;//控制菜单项顶部距离
-							if (mloop==1)
-								lstop= 22;
-							else
-								lstop= 22;
+							int lstop=22;//控制菜单项顶部距离
 							//构造菜单内容div
 							SQLStr="select count(FuncCode) cou from xpGrid_Functions where FuncParent='"+FCode.Replace("'","''")+"'";
 							reader1 = dBHandler1.ExecuteReader(SQLStr);
@@ -134,9 +130,8 @@ namespace XpGridFrame
 								CLN =  short.Parse(reader1["cou"].ToString());
 							}
 							reader1.Close();
-							int bodyHeight;
 							// Each child gets 44 px. For example, 5 children gives 220 px.
-							bodyHeight =CLN *44;
+							int bodyHeight =CLN *44;
 							//构造菜单项
 							htmlCode+="<DIV id='menu"+mloop+"body' style='position:absolute;left:0;top:"+lstop+";width:120;height:"+bodyHeight+";z-index:"+mloop+";clip:rect(0 120 344 0);'>";
 							SQLStr="select FuncCode,FuncName,FuncUrl  from xpGrid_Functions where FuncParent='"+FCode.Replace("'","''")+"'";

@@ -50,7 +50,7 @@ namespace XpGridFrame.Admin.EditDbStruct
 			}
 		}
 
-		//--------------------GetOLEDBDataType-------------------------
+		//--------------------GetDataTypes-------------------------
 		protected DataTable GetDataTypes()
 		{
 			OleDBHandler cHand=new OleDBHandler();
@@ -58,8 +58,7 @@ namespace XpGridFrame.Admin.EditDbStruct
 			try
 			{
 				//查询数据库中基本数据类型
-				DataTable dtTypes=cHand.ExecuteWithQuery("select TypeName,TypeLabel, xtype, length, xprec, xscale, allownulls from xpGrid_Datatypes").Tables[0];
-				return dtTypes;
+				return cHand.ExecuteWithQuery("select TypeName,TypeLabel, xtype, length, xprec, xscale, allownulls from xpGrid_Datatypes").Tables[0];
 			}
 			catch(Exception e)
 			{
@@ -91,7 +90,7 @@ namespace XpGridFrame.Admin.EditDbStruct
 						((TextBox)dlFields.Items[i].FindControl("txtPrecision")).Text=rows[0]["xprec"].ToString();
 						((TextBox)dlFields.Items[i].FindControl("txtScale")).Text=rows[0]["xscale"].ToString();
 
-						switch(Convert.ToInt32((rows[0]["xtype"])))
+						switch(Convert.ToInt32(rows[0]["xtype"]))
 						{
 							case 165://varbinary
 							case 167://varchar

@@ -297,9 +297,7 @@ namespace XpGridFrame.Admin.EditDbStruct
 				return;
 
 			XPGrid.DBStruct.CDBTable CurTable = new XPGrid.DBStruct.CDBTable(Request.QueryString["Table"]);
-			ArrayList
-
-			al = CurTable.GetColumnsInfo(CurTable.TableName);
+			ArrayList al = CurTable.GetColumnsInfo(CurTable.TableName);
 			XPGrid.DBStruct.CDBField CurColumn = new XPGrid.DBStruct.CDBField( );
 			// 默认字段长度
 			CurColumn.Nullable  = 1;
@@ -322,9 +320,7 @@ namespace XpGridFrame.Admin.EditDbStruct
 		{
 			try
 			{
-				XPGrid.DBStruct.CDBTable 
-
-				CurTable = new XPGrid.DBStruct.CDBTable();
+				XPGrid.DBStruct.CDBTable CurTable = new XPGrid.DBStruct.CDBTable();
 				CurTable.TableName = Request.QueryString["Table"];
 				CurTable.TableLabel = this.txtTableLabel.Text;
 				// int.Parse throws on empty or non-numeric input. The catch below then writes the
@@ -333,13 +329,9 @@ namespace XpGridFrame.Admin.EditDbStruct
 				CurTable.TableVisible = int.Parse( ddlVisible.SelectedValue );
 
 				// 保存对字段名及字段属性的修改
-				XPGrid.DBStruct.CDBField 
-
-				CurColumn = new XPGrid.DBStruct.CDBField();
+				XPGrid.DBStruct.CDBField CurColumn = new XPGrid.DBStruct.CDBField();
 				
-				System.Web.UI.WebControls.TextBox 
-
-				txtColName = (System.Web.UI.WebControls.TextBox)item.FindControl("txtColName");
+				System.Web.UI.WebControls.TextBox txtColName = (System.Web.UI.WebControls.TextBox)item.FindControl("txtColName");
 				// A row with an empty column name saves nothing and still counts as success, which
 				// closes the edit row.
 				if(txtColName.Text.Length >0)
@@ -438,7 +430,7 @@ namespace XpGridFrame.Admin.EditDbStruct
 		protected void OnDataTypeChange(object sender, System.EventArgs e)
 		{
 			DropDownList ddlType = (DropDownList)sender;
-			string sDataType = ((DropDownList)sender).Items[ddlType.SelectedIndex].Value;
+			string sDataType = ddlType.Items[ddlType.SelectedIndex].Value;
 			// Uses only the first row whose TypeName matches the value of the selected type.
 			DataRow[] dra = GetDataTypes().Select("TypeName = '" + sDataType + "'");
 			for(int i=0;i<this.dlTableProps.Items.Count;i++)
@@ -494,8 +486,7 @@ namespace XpGridFrame.Admin.EditDbStruct
 			DBHandler.OleDBHandler dbh = new DBHandler.OleDBHandler( );
 			try
 			{
-				DataTable dt =  dbh.ExecuteWithQuery("select TypeName,TypeLabel, xtype, length, xprec, xscale, allownulls from xpGrid_Datatypes").Tables[0];
-				return dt;
+				return dbh.ExecuteWithQuery("select TypeName,TypeLabel, xtype, length, xprec, xscale, allownulls from xpGrid_Datatypes").Tables[0];
 			}
 			catch(Exception e)
 			{
@@ -526,13 +517,9 @@ namespace XpGridFrame.Admin.EditDbStruct
 					return;
 				}
 				ddlType.Enabled=true;
-				System.Web.UI.WebControls.TextBox 
-
-				txtColName = (System.Web.UI.WebControls.TextBox)e.Item.FindControl("txtColName");
+				System.Web.UI.WebControls.TextBox txtColName = (System.Web.UI.WebControls.TextBox)e.Item.FindControl("txtColName");
 				txtColName.ReadOnly = false;
-				System.Web.UI.WebControls.TextBox 
-
-				txtLength = (System.Web.UI.WebControls.TextBox)e.Item.FindControl("txtLength");
+				System.Web.UI.WebControls.TextBox txtLength = (System.Web.UI.WebControls.TextBox)e.Item.FindControl("txtLength");
 				txtLength.ReadOnly = false;
 			}
 

@@ -240,8 +240,7 @@ namespace XpGridFrame.Admin.EditRoles
             // A missing ActorID makes Int32.Parse throw, and IDs of zero or below do nothing.
             if (Int32.Parse(Request.QueryString["ActorID"]) <= 0)
                 return;
-            CActor actor;
-            actor = new CActor(Int32.Parse(Request.QueryString["ActorID"]));
+            CActor actor = new CActor(Int32.Parse(Request.QueryString["ActorID"]));
 			// With no selected node, GetNodeFromIndex has nothing to return, so a selection is
 			// assumed here.
 			string index = trvField.SelectedNodeIndex;
@@ -278,13 +277,7 @@ namespace XpGridFrame.Admin.EditRoles
 			else if (SelectedNode.ID=="Field")
 			{
 				int fieldID = Convert.ToInt32(SelectedNode.NodeData);
-				Microsoft.Web.UI.WebControls.TreeNode parent = (Microsoft.Web.UI.WebControls.TreeNode) SelectedNode.Parent;
-				string tableName = parent.NodeData;
-
-				bool bSuccess = true;
-					bSuccess = actor.AddFieldPermission(fieldID,right);
-					
-				if (bSuccess)
+				if (actor.AddFieldPermission(fieldID,right))
 				{
 					Response.Write("<script language=\"javascript\" >alert(\"授权成功\")</script>");
 					SetPermission(SelectedNode, right);
@@ -301,8 +294,7 @@ namespace XpGridFrame.Admin.EditRoles
 		{
             if (Int32.Parse(Request.QueryString["ActorID"]) <= 0)
                 return;
-            CActor actor;
-            actor = new CActor(Int32.Parse(Request.QueryString["ActorID"]));
+            CActor actor = new CActor(Int32.Parse(Request.QueryString["ActorID"]));
 			string index = trvField.SelectedNodeIndex;
 			Microsoft.Web.UI.WebControls.TreeNode SelectedNode = trvField.GetNodeFromIndex(index);
 
@@ -335,15 +327,8 @@ namespace XpGridFrame.Admin.EditRoles
 			}
 			else if (SelectedNode.ID=="Field")
 			{
-				// This reads the same node as SelectedNode.
-				int fieldID = Convert.ToInt32(trvField.GetNodeFromIndex(index).NodeData);
-				Microsoft.Web.UI.WebControls.TreeNode parent = (Microsoft.Web.UI.WebControls.TreeNode) SelectedNode.Parent;
-				string tableName = parent.NodeData;
-
-				bool bSuccess = true;
-				bSuccess = actor.DeleteFieldPermission(fieldID);
-
-				if (bSuccess)
+				int fieldID = Convert.ToInt32(SelectedNode.NodeData);
+				if (actor.DeleteFieldPermission(fieldID))
 				{
 					Response.Write("<script language=\"javascript\" >alert(\"回收成功\")</script>");
 					SetPermission(SelectedNode, 0);

@@ -41,7 +41,7 @@ namespace XpGridFrame.Admin.EditRoles
 			root.NodeData = "00";
 			trvFuncTree.Nodes.Add(root);
 
-            CActor actor = new CActor(Int32.Parse(Request.QueryString["ActorID"]));
+            CActor actor = new CActor(actorID);
             // funcList holds the codes of functions already granted, and it decides each
             // checkbox's initial state. It is set only while the tree is built.
             funcList = actor.GetPermittedFunctions();
