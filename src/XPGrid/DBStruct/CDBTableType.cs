@@ -35,10 +35,13 @@ namespace XPGrid.DBStruct
 			this.tableTypeID = tableTypeID;
 			DataTable dt = OleDBHandler.QueryTable("select TableTypeDes, TablePrefix from xpGrid_TableTypes where TableTypeID = ?", tableTypeID);
 			if(dt.Rows.Count > 0)
-			{
-				tableTypeDes = dt.Rows[0]["TableTypeDes"].ToString();
-				tablePrefix = dt.Rows[0]["TablePrefix"].ToString();
-			}
+				Load(dt.Rows[0]);
+		}
+
+		private void Load(DataRow row)
+		{
+			tableTypeDes = row["TableTypeDes"].ToString();
+			tablePrefix = row["TablePrefix"].ToString();
 		}
 
 		/// <summary>
@@ -50,8 +53,7 @@ namespace XPGrid.DBStruct
 			foreach(DataRow row in OleDBHandler.QueryTable("select * from xpGrid_TableTypes order by TableTypeID").Rows)
 			{
 				CDBTableType type = new CDBTableType(CDBField.ToInt(row["TableTypeID"]));
-				type.tableTypeDes = row["TableTypeDes"].ToString();
-				type.tablePrefix = row["TablePrefix"].ToString();
+				type.Load(row);
 				list.Add(type);
 			}
 			return list;

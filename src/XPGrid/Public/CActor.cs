@@ -31,12 +31,16 @@ namespace XPGrid.Public
 		public CActor(int actorID)
 		{
 			actorId = actorID;
-			DataTable dt = OleDBHandler.QueryTable("select ActorName, ActorDes from xpGrid_Actors where ActorID = ?", actorID);
+			DataTable dt = OleDBHandler.QueryTable("select * from xpGrid_Actors where ActorID = ?", actorID);
 			if(dt.Rows.Count > 0)
-			{
-				actorName = dt.Rows[0]["ActorName"].ToString();
-				actorDes = dt.Rows[0]["ActorDes"].ToString();
-			}
+				Load(dt.Rows[0]);
+		}
+
+		private void Load(DataRow row)
+		{
+			actorId = Convert.ToInt32(row["ActorID"]);
+			actorName = row["ActorName"].ToString();
+			actorDes = row["ActorDes"].ToString();
 		}
 
 		/// <summary>
@@ -48,9 +52,7 @@ namespace XPGrid.Public
 			foreach(DataRow row in OleDBHandler.QueryTable("select * from xpGrid_Actors order by ActorID").Rows)
 			{
 				CActor actor = new CActor();
-				actor.actorId = Convert.ToInt32(row["ActorID"]);
-				actor.actorName = row["ActorName"].ToString();
-				actor.actorDes = row["ActorDes"].ToString();
+				actor.Load(row);
 				list.Add(actor);
 			}
 			return list;
