@@ -98,6 +98,15 @@ namespace XPGrid
 		}
 
 		/// <summary>
+		/// 字典中该列为标识列
+		/// </summary>
+		private bool IsIdentity(DataColumn column)
+		{
+			CDBField field = Field(column.ColumnName);
+			return field != null && field.DataType.IndexOf("identity") >= 0;
+		}
+
+		/// <summary>
 		/// 显示的列：字典中 ColVisible 为 0 的列除外
 		/// </summary>
 		private ArrayList VisibleColumns()
@@ -151,8 +160,7 @@ namespace XPGrid
 		{
 			foreach(DataColumn column in VisibleColumns())
 			{
-				CDBField field = Field(column.ColumnName);
-				if(field != null && field.DataType.IndexOf("identity") >= 0)
+				if(IsIdentity(column))
 					continue;
 				string value = Page.Request.Form[UniqueID + prefix + column.Ordinal];
 				names.Add(column.ColumnName);
@@ -265,8 +273,7 @@ namespace XPGrid
 		/// </summary>
 		private string Box(string prefix, DataColumn column, string value)
 		{
-			CDBField field = Field(column.ColumnName);
-			if(field != null && field.DataType.IndexOf("identity") >= 0)
+			if(IsIdentity(column))
 				return value.Length == 0 ? "&nbsp;" : HttpUtility.HtmlEncode(value);
 			return "<input type=\"text\" name=\"" + UniqueID + prefix + column.Ordinal + "\" value=\"" + HttpUtility.HtmlAttributeEncode(value) + "\" size=\"12\">";
 		}
